@@ -252,7 +252,11 @@ public class ChecKGrounded : MonoBehaviour
 
     public void Up()
     {
-
+        if (jumpOnPath)
+        {
+            jumpPressed = true;
+            StuntButtonActivate();
+        }
     }
 
     public void RightButtonClicked(float h)
