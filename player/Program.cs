@@ -69,7 +69,7 @@ public static class Player
 
     public static void Run(float seconds)
     {
-        for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
+        for (int i = 0; i < Math.Round(seconds / Engine.frameTime); i++)
         {
             Engine.Frame();
         }

@@ -57,8 +57,9 @@ public class CameraMovement : MonoBehaviour
         if (!controlHub.isGrounded)
         {
             isFalling = true;
-            // Every airborne frame queues another ResetBool, so isFalling clears 3 seconds after
-            // the first of them and may flip back if still airborne.
+            // Every airborne frame restarts the ResetBool delay, so isFalling clears 3 seconds after
+            // the last of them.
+            CancelInvoke("ResetBool");
             Invoke("ResetBool", 3);
         }
 

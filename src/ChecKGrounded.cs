@@ -211,6 +211,7 @@ public class ChecKGrounded : MonoBehaviour
 
     void GameFailed()
     {
+        gameFailed = true;
         FindObjectOfType<GamePlayHandler>().GameFail();
     }
 

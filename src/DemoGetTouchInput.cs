@@ -62,9 +62,15 @@ public class DemoGetTouchInput : MonoBehaviour
     void Update()
     {
         Debug.Log("swipe : " + swipe);
+        // Touches are read every rendered frame, so no Began or Ended phase is missed; not while
+        // time is stopped.
+        if (Time.timeScale > 0)
+        {
+            ReadTouches();
+        }
     }
 
-    void FixedUpdate()
+    void ReadTouches()
     {
 
         for (int i = 0; i < Input.touchCount; i++)

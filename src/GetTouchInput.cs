@@ -23,13 +23,17 @@ public class GetTouchInput : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		// Touches are read every rendered frame, so no Began or Ended phase is missed; not while
+		// time is stopped.
+		if (Time.timeScale > 0) {
+			ReadTouches ();
+		}
 		}
 	/// <summary>
 	/// Swipe direction comes only from the last Moved delta. A touch that ends without moving
 	/// leaves inPut at 0 and rotates nothing.
 	/// </summary>
-	void FixedUpdate () {
+	void ReadTouches () {
 	
 		foreach (Touch touch in Input.touches) {
 

@@ -20,6 +20,7 @@ public class JobTests
         Player.Register();
         PlayerPrefs.values.Clear();
         Console.SetError(log);
+        Engine.frameTime = 0.02f;
     }
 
     static void Load(string scene)
@@ -166,6 +167,7 @@ public class JobTests
     [Fact]
     public void Tutorial()
     {
+        Engine.frameTime = 1 / 60f;
         Load("Demo");
         Player.Click("TutorailOkButton");
         Assert.False(Active("tutorialImage"));
@@ -222,6 +224,12 @@ public class JobTests
         Player.Swipe(50, 600);
         Assert.Equal(10, Player.Find("path(Clone)").transform.eulerAngles.z, 3);
         Assert.Equal(350, Player.Find("path").transform.eulerAngles.z, 3);
+        Engine.frameTime = 1 / 60f;
+        for (int i = 0; i < 3; i++)
+        {
+            Player.Swipe(-50, 600);
+        }
+        Assert.Equal(340, Player.Find("path(Clone)").transform.eulerAngles.z, 3);
     }
 
     [Fact]
@@ -417,6 +425,7 @@ public class JobTests
         Assert.False(Active("gameFailImage"));
         Player.Run(0.1f);
         Assert.True(Active("gameFailImage"));
+        Assert.Equal(TextOf("finalePlayerScore"), Pref("userCash").ToString());
     }
 
     [Fact]
@@ -449,7 +458,7 @@ public class JobTests
         Player.Run(0.5f);
         Assert.Equal((13f, 48.5f), (cam.position.y, cam.eulerAngles.x));
         controlHub.isGrounded = true;
-        Player.Run(2.4f);
+        Player.Run(2.9f);
         Assert.Equal(13, cam.position.y);
         Player.Run(0.2f);
         Assert.Equal(3, cam.position.y);
