@@ -39,7 +39,7 @@ public class CameraMovement : MonoBehaviour
             // Pitch falls by 120 degrees per second and stays between 0 and 40; eulerAngles reads
             // back in 0..360, so a negative value is never seen.
             r.x = Mathf.Clamp(transform.eulerAngles.x - 120 * Time.deltaTime, 0, 40);
-            transform.transform.eulerAngles = r;
+            transform.eulerAngles = r;
 
             float playerYPosition = playerCar.transform.position.y - amountToMove;
             transform.position = new Vector3(transform.position.x, playerYPosition, transform.position.z);
@@ -48,7 +48,7 @@ public class CameraMovement : MonoBehaviour
         {
             Vector3 r = transform.eulerAngles;
             r.x = Mathf.Clamp(transform.eulerAngles.x + 150 * Time.deltaTime, 0, 48.5f);
-            transform.transform.eulerAngles = r;
+            transform.eulerAngles = r;
             float playerYPosition = playerCar.transform.position.y - amountToMove;
             // While falling, the camera sits 10 units higher and tilts toward 48.5 degrees.
             transform.position = new Vector3(transform.position.x, playerYPosition + 10, transform.position.z);

@@ -117,9 +117,8 @@ public class CarSelection : MonoBehaviour
         {
             watchVedioBT.SetActive(true);
         }
-        int index = carIndex;
         // Hides the right arrow at the last car and the left arrow at the first.
-        if (index + 1 >= cars.Length)
+        if (carIndex + 1 >= cars.Length)
         {
             rightBT.SetActive(false);
         }
@@ -127,7 +126,7 @@ public class CarSelection : MonoBehaviour
         {
             rightBT.SetActive(true);
         }
-        if (index == 0)
+        if (carIndex == 0)
         {
             leftBT.SetActive(false);
         }
